@@ -132,6 +132,9 @@ namespace cMonex
 
         private void AccountOverview_Load(object sender, EventArgs e)
         {
+            // Under Mono the split panels have their size only once laid out, after the first
+            // Resize.
+            resizePanels();
             lastWidth = this.Width;
             lastHeight = this.Height;
         }

@@ -49,9 +49,9 @@ namespace cMonex.MonexModel.dao
                 // No resolver, so a DTD or external entity referenced by the data file is not
                 // fetched while loading.
                 reader.XmlResolver = null;
-                doc.Load(reader);
-                // Only the local reference is dropped; the reader is not closed here.
-                reader = null;
+                // Closed when done, so a later save can write the same file.
+                using (reader)
+                    doc.Load(reader);
             }
 
             catch (FileNotFoundException fnfe)

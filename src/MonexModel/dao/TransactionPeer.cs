@@ -91,7 +91,7 @@ namespace cMonex.MonexModel.dao
                             {
                                 // A text-only list holds a single target account id, which makes a
                                 // simple transaction.
-                                if (!subnode.HasChildNodes)
+                                if (subnode.SelectSingleNode(_transactionNode) == null)
                                 {
                                     // simple transaction
                                     transaction.createSimpleTargetTransaction(controller.accountList.getAccountById(subnode.InnerText));
