@@ -296,6 +296,12 @@ namespace cMonex
                     item1.SubItems.Add(transaction.amount.ToString("N2") + " " + transaction.currency.id + " [" + transaction.currency.getExchangeRate(transaction.bookingDate).exchangeRate.ToString("N4") + "]");
 
                     item1.Tag = transaction;
+                    if (accountDetailList.ShowGroups)
+                    {
+                        // One group a booking month, named like the month filter.
+                        string month = transaction.bookingDate.Year + "." + transaction.bookingDate.Month;
+                        item1.Group = accountDetailList.Groups[month] ?? accountDetailList.Groups.Add(month, month);
+                    }
                     this.accountDetailList.Items.Add(item1);
                     // The hashtable links each visible transaction to its row, so
                     // updateTransactionList can fill in the total columns later.
@@ -325,6 +331,10 @@ namespace cMonex
             // month, even for an account with no transactions or only older ones.
             DateTime minDate = DateTime.Now;
             DateTime maxDate = DateTime.Now;
+            foreach (ListViewGroup group in accountDetailList.Groups)
+            {
+                group.Tag = 0.0;
+            }
             // The totals run over every transaction of the account, including rows hidden by the
             // date or text filter, so a visible row shows the balance from the very first booking
             // and not only from the first row on screen.
@@ -364,6 +374,12 @@ namespace cMonex
                         item.UseItemStyleForSubItems = false;
                     }
                     item.SubItems[7].Text = total.ToString("N2");
+                    // The group header shows the month's total of the amounts shown.
+                    if (item.Group != null)
+                    {
+                        item.Group.Tag = (double)item.Group.Tag - amount;
+                        item.Group.Header = item.Group.Name + "   " + ((double)item.Group.Tag).ToString("N2");
+                    }
 
                     // Unbooked rows leave the booked total cell empty, while later booked rows
                     // still carry the running value forward.
@@ -682,6 +698,11 @@ namespace cMonex
                 monexController.accountList.addAccount(editable);
                 reloadAccountList();
             }
+            else if (selectedNode != null)
+            {
+                // The parent setter already made it a child; a cancelled add takes it out again.
+                selectedNode.removeChildAccount(editable);
+            }
 
         }
 
@@ -870,7 +891,7 @@ namespace cMonex
 
         private void filterToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            reloadAccountDetailList(currentAccount);
         }
 
         private void btnFilter_Click(object sender, EventArgs e)
