@@ -9,6 +9,8 @@ namespace cMonex
 		static void Main()
 		{
 			log4net.Config.XmlConfigurator.Configure();
+			// List view groups (monthly totals) only show with visual styles.
+			Application.EnableVisualStyles();
 			Application.Run(new Monex());
 		}
 	}
