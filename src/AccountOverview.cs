@@ -32,7 +32,7 @@ namespace cMonex
 
         int currentColumnSort;
 
-        int sortType;//0..string, 1..double, 2..date
+        int sortType = 2;//0..string, 1..double, 2..date
 
         /// <summary>
         /// Sorts list rows by the text of one column, parsed as plain text, as a number or as a
@@ -64,12 +64,11 @@ namespace cMonex
                     bool tryParse;
                     double x_val;
                     tryParse = Double.TryParse(tx_val, out x_val);
-                    // If x's text does not parse, x is placed first. If only y's text fails, the
-                    // two count as equal. This is not symmetric, so the order of rows with
-                    // unparsable text such as empty cells is not fixed.
+                    // Text that does not parse, such as an empty cell, comes before every number;
+                    // two such cells count as equal.
                     if (!tryParse)
                     {
-                        value = -1;
+                        value = Double.TryParse(ty_val, out _) ? -1 : 0;
                     }
                     else
                     {
@@ -77,7 +76,7 @@ namespace cMonex
                         tryParse = Double.TryParse(ty_val, out y_val);
                         if (!tryParse)
                         {
-                            value = 0;
+                            value = 1;
                         }
                         else
                         {
@@ -92,7 +91,7 @@ namespace cMonex
                     tryParse = DateTime.TryParse(tx_val, out x_val);
                     if (!tryParse)
                     {
-                        value = -1;
+                        value = DateTime.TryParse(ty_val, out _) ? -1 : 0;
                     }
                     else
                     {
@@ -100,7 +99,7 @@ namespace cMonex
                         tryParse = DateTime.TryParse(ty_val, out y_val);
                         if (!tryParse)
                         {
-                            value = 0;
+                            value = 1;
                         }
                         else
                         {
@@ -612,7 +611,7 @@ namespace cMonex
             
             if (updated)
             {
-                updateTransactionList();
+                reloadAccountDetailList(currentAccount, false);
             }
         }
 

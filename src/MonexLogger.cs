@@ -38,13 +38,21 @@ namespace cMonex
 
             if (eventLogger != null)
             {
-                // Check marks reflect the appender logger's levels only at construction time.
-                debugToolStripMenuItem.Checked = eventLogger.IsDebugEnabled;
-                errorToolStripMenuItem.Checked = eventLogger.IsErrorEnabled;
-                fatalToolStripMenuItem.Checked = eventLogger.IsFatalEnabled;
-                infoToolStripMenuItem.Checked = eventLogger.IsInfoEnabled;
-                warnToolStripMenuItem.Checked = eventLogger.IsWarnEnabled;
+                showEventLevels();
             }
+        }
+
+        /// <summary>
+        /// Check marks reflect the appender logger's levels; called at construction time and after
+        /// each change of level.
+        /// </summary>
+        private void showEventLevels()
+        {
+            debugToolStripMenuItem.Checked = eventLogger.IsDebugEnabled;
+            errorToolStripMenuItem.Checked = eventLogger.IsErrorEnabled;
+            fatalToolStripMenuItem.Checked = eventLogger.IsFatalEnabled;
+            infoToolStripMenuItem.Checked = eventLogger.IsInfoEnabled;
+            warnToolStripMenuItem.Checked = eventLogger.IsWarnEnabled;
         }
 
         private void ApplicationEventAppender_logEvent(object sender, ApplicationEventAppender.LoggingEventArgs args)
@@ -87,11 +95,13 @@ namespace cMonex
         }
 
         /// <summary>
-        /// Only flips the check mark; the logger's level is not changed here.
+        /// Sets the root logger, which feeds the appender, to the level named by the item's Tag.
         /// </summary>
         private void setEventLevel(System.Windows.Forms.ToolStripMenuItem item)
         {
-            item.Checked = !item.Checked;
+            log4net.Repository.Hierarchy.Hierarchy hierarchy = (log4net.Repository.Hierarchy.Hierarchy)LogManager.GetRepository();
+            hierarchy.Root.Level = hierarchy.LevelMap[(string)item.Tag];
+            showEventLevels();
         }
 
         private void debugToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -146,6 +156,8 @@ namespace cMonex
             // logBox
             // 
             this.logBox.ContextMenuStrip = this.contextMenuStrip1;
+            // Under Mono a TextBox brings its own ContextMenu, which would win over the strip.
+            this.logBox.ContextMenu = null;
             resources.ApplyResources(this.logBox, "logBox");
             this.logBox.Name = "logBox";
             this.logBox.ReadOnly = true;

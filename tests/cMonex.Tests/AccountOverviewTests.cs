@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using cMonex.MonexModel;
 using cMonex.MonexModel.bo;
 using Xunit;
 
@@ -18,17 +19,33 @@ namespace cMonex.Tests
 		private readonly AccountOverview overview;
 		private readonly TreeView accountList;
 
-		private static T field<T>(object owner, string name)
+		public static T field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		public AccountOverviewTests()
 		{
+			dataFolder();
+			monex = start();
+			overview = field<AccountOverview>(monex, "accountOverview1");
+			accountList = field<TreeView>(overview, "accountList");
+			Assert.Equal(2, accountList.Nodes.Count);
+		}
+
+		/// <summary>
+		/// Writes the test data into the data folder of a new local application data folder.
+		/// </summary>
+		public static string dataFolder()
+		{
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 			Environment.SetEnvironmentVariable("XDG_DATA_HOME", TestData.newDir());
-			TestData.write(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\cMonex\\");
-			monex = new Monex();
+			return TestData.write(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\cMonex\\");
+		}
+
+		public static Monex start()
+		{
+			Monex monex = new Monex();
 			monex.Show();
 			ToolStripStatusLabel status = field<ToolStripStatusLabel>(monex, "monexStatusStripMessage");
 			DateTime end = DateTime.Now.AddSeconds(30);
@@ -37,9 +54,44 @@ namespace cMonex.Tests
 				Application.DoEvents();
 				Thread.Sleep(20);
 			}
-			overview = field<AccountOverview>(monex, "accountOverview1");
-			accountList = field<TreeView>(overview, "accountList");
-			Assert.Equal(2, accountList.Nodes.Count);
+			return monex;
+		}
+
+		/// <summary>
+		/// Selects the account of the node and shows all its rows, with both date bounds unticked.
+		/// </summary>
+		public static ListView showAll(AccountOverview overview, int node)
+		{
+			TreeView accounts = field<TreeView>(overview, "accountList");
+			accounts.SelectedNode = accounts.Nodes[node];
+			field<DateTimePicker>(overview, "dtpFilterFrom").Checked = false;
+			field<DateTimePicker>(overview, "dtpFilterTo").Checked = false;
+			field<ToolStripMenuItem>(overview, "filterToolStripMenuItem").PerformClick();
+			return field<ListView>(overview, "accountDetailList");
+		}
+
+		/// <summary>
+		/// Hands the first open form of the type to the action once it shows, so a modal dialog
+		/// can be driven.
+		/// </summary>
+		private static void whenShown<T>(Action<T> action) where T : Form
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach(T dialog in Application.OpenForms.OfType<T>().ToArray())
+				{
+					timer.Stop();
+					action(dialog);
+				}
+			};
+			timer.Start();
+		}
+
+		private static string[] column(ListView rows, int column)
+		{
+			return rows.Items.Cast<ListViewItem>().Select(item => item.SubItems[column].Text).ToArray();
 		}
 
 		public void Dispose()
@@ -51,11 +103,7 @@ namespace cMonex.Tests
 		[Fact]
 		public void monthlyTotalsGroupTheRowsByMonth()
 		{
-			accountList.SelectedNode = accountList.Nodes[0];
-			field<DateTimePicker>(overview, "dtpFilterFrom").Checked = false;
-			field<DateTimePicker>(overview, "dtpFilterTo").Checked = false;
-			field<ToolStripMenuItem>(overview, "filterToolStripMenuItem").PerformClick();
-			ListView rows = field<ListView>(overview, "accountDetailList");
+			ListView rows = showAll(overview, 0);
 			Assert.Equal(2, rows.Items.Count);
 
 			ToolStripMenuItem monthlyTotals = field<ToolStripMenuItem>(overview, "showMonthlyTotalsToolStripMenuItem");
@@ -75,21 +123,56 @@ namespace cMonex.Tests
 		{
 			accountList.SelectedNode = accountList.Nodes[1];
 			Account bills = (Account)accountList.Nodes[1].Tag;
-			System.Windows.Forms.Timer cancel = new System.Windows.Forms.Timer();
-			cancel.Interval = 100;
-			cancel.Tick += delegate
-			{
-				foreach(AccountDetails dialog in Application.OpenForms.OfType<AccountDetails>().ToArray())
-				{
-					cancel.Stop();
-					DialogTests.control<Button>(dialog, "cancelButton").PerformClick();
-				}
-			};
-			cancel.Start();
+			whenShown<AccountDetails>(dialog => DialogTests.control<Button>(dialog, "cancelButton").PerformClick());
 			field<ToolStripMenuItem>(overview, "addToolStripMenuItem1").PerformClick();
 
 			Assert.Single(bills.accounts);
 			Assert.Equal("Living", bills.accounts[0].name);
+		}
+
+		[Fact]
+		public void rowsStartInBookingOrderAndEmptyTotalsSortTogether()
+		{
+			MonexController controller = field<MonexController>(monex, "_monexController");
+			Account bank = (Account)accountList.Nodes[0].Tag;
+			Account living = controller.accountList.findAccount("/Bills/Living");
+			foreach(Transaction added in new Transaction[] {
+				ModelTests.transaction(bank, living, 20, new DateTime(2024, 2, 10)),
+				ModelTests.transaction(bank, living, -500, new DateTime(2024, 5, 1)),
+				ModelTests.transaction(bank, living, 30, new DateTime(2024, 6, 1))})
+			{
+				added.currency = bank.currency;
+				added.isBooked = added.amount != 30;
+				controller.transactionList.addTransaction(added);
+			}
+			ListView rows = showAll(overview, 0);
+			Assert.Equal(new string[] {"10.02.2024 00:00", "05.03.2024 10:00", "02.04.2024 10:00", "01.05.2024 00:00", "01.06.2024 00:00"}, column(rows, 0));
+
+			MethodInfo columnClick = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+			columnClick.Invoke(rows, new object[] {new ColumnClickEventArgs(6)});
+			Assert.Equal(new string[] {"", "", "-120,00", "-20,00", "380,00"}, column(rows, 6));
+			columnClick.Invoke(rows, new object[] {new ColumnClickEventArgs(6)});
+			Assert.Equal(new string[] {"380,00", "-20,00", "-120,00", "", ""}, column(rows, 6));
+		}
+
+		[Fact]
+		public void anEditedRowShowsItsNewValues()
+		{
+			ListView rows = showAll(overview, 0);
+			ListViewItem rent = rows.Items.Cast<ListViewItem>().Single(item => item.SubItems[2].Text == "rent");
+			rent.Selected = true;
+			whenShown<TransactionDetails>(dialog =>
+			{
+				DialogTests.control<TextBox>(dialog, "descriptionText").Text = "rent edited";
+				DialogTests.control<TextBox>(dialog, "amountText").Text = "12,5";
+				DialogTests.control<Button>(dialog, "okButton").PerformClick();
+			});
+			field<ToolStripMenuItem>(overview, "editToolStripMenuItem").PerformClick();
+
+			Assert.Equal(2, rows.Items.Count);
+			ListViewItem edited = rows.Items.Cast<ListViewItem>().Single(item => ((Transaction)item.Tag).id == "t1");
+			Assert.Equal("rent edited", edited.SubItems[2].Text);
+			Assert.Equal("12,50", edited.SubItems[5].Text);
 		}
 	}
 }

@@ -72,6 +72,27 @@ namespace cMonex.Tests
 		}
 
 		[Fact]
+		public void anUnreadableTransactionIsLeftOutAndItsAccountStillShows()
+		{
+			string dir = AccountOverviewTests.dataFolder();
+			File.WriteAllText(dir + "Transactions.xml", File.ReadAllText(dir + "Transactions.xml").Replace("05|03|2024|10|00|00", "05|03|2024|10:00|00"));
+			Monex monex = AccountOverviewTests.start();
+			try
+			{
+				MonexController controller = AccountOverviewTests.field<MonexController>(monex, "_monexController");
+				Assert.DoesNotContain(null, controller.transactionList.transactions);
+				Assert.Equal("t2", Assert.Single(controller.transactionList.transactions).id);
+				AccountOverview overview = AccountOverviewTests.field<AccountOverview>(monex, "accountOverview1");
+				Assert.Equal("split", ((System.Windows.Forms.ListViewItem)Assert.Single(AccountOverviewTests.showAll(overview, 0).Items)).SubItems[2].Text);
+			}
+			finally
+			{
+				monex.Hide();
+				monex.Dispose();
+			}
+		}
+
+		[Fact]
 		public void emptyFolderLoadsAnEmptyModel()
 		{
 			MonexController controller = load(TestData.newDir());
@@ -88,7 +109,7 @@ namespace cMonex.Tests
 			return account;
 		}
 
-		private static Transaction transaction(Account source, Account target, double amount, DateTime booking)
+		internal static Transaction transaction(Account source, Account target, double amount, DateTime booking)
 		{
 			Transaction transaction = new Transaction();
 			transaction.sourceAccount = source;

@@ -56,8 +56,8 @@ namespace cMonex.MonexModel.dao
                 {                    
                     XmlNodeList nodeList = rootNode.SelectNodes(_transactionNode);
 
-                    // Sized to all nodes; a node that fails to load leaves a null slot at the end
-                    // of the array, because i is not advanced.
+                    // Sized to all nodes, then cut to the transactions that loaded, so a node that
+                    // fails to load leaves no null slot.
                     transactions = new Transaction[nodeList.Count];
                     int i = 0;
 
@@ -129,6 +129,7 @@ namespace cMonex.MonexModel.dao
                         }
                         
                     }
+                    Array.Resize(ref transactions, i);
                 }
                 else
                 {
