@@ -319,9 +319,6 @@ namespace cMonex
         private void updateTransactionList(bool resetFilter)
         {
             monexController.transactionList.sortByBooking();
-            // The list sort is re-applied after rows are added, because the comparer is set again
-            // on every resort call.
-            resort();
             _internalTransactionList.sortByBooking();
             double total=0;
             double totalComplete=0;
@@ -396,6 +393,9 @@ namespace cMonex
                         Application.DoEvents();
                 }
             }
+            // The list sort is re-applied after the total cells are written, because columns 6
+            // and 7 sort by their texts and the comparer is set again on every resort call.
+            resort();
 
             if (resetFilter)
                 rebuildMonthFilter(minDate, maxDate);

@@ -130,8 +130,10 @@ namespace cMonex.Tests
 			Assert.Equal("Living", bills.accounts[0].name);
 		}
 
-		[Fact]
-		public void rowsStartInBookingOrderAndEmptyTotalsSortTogether()
+		/// <summary>
+		/// Adds three rows to Bank: booked ones on 10 Feb and 1 May, an unbooked one on 1 Jun.
+		/// </summary>
+		private void addRows()
 		{
 			MonexController controller = field<MonexController>(monex, "_monexController");
 			Account bank = (Account)accountList.Nodes[0].Tag;
@@ -145,14 +147,45 @@ namespace cMonex.Tests
 				added.isBooked = added.amount != 30;
 				controller.transactionList.addTransaction(added);
 			}
+		}
+
+		private static void clickColumn(ListView rows, int column)
+		{
+			typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rows, new object[] {new ColumnClickEventArgs(column)});
+		}
+
+		[Fact]
+		public void rowsStartInBookingOrderAndEmptyTotalsSortTogether()
+		{
+			addRows();
 			ListView rows = showAll(overview, 0);
 			Assert.Equal(new string[] {"10.02.2024 00:00", "05.03.2024 10:00", "02.04.2024 10:00", "01.05.2024 00:00", "01.06.2024 00:00"}, column(rows, 0));
 
-			MethodInfo columnClick = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic);
-			columnClick.Invoke(rows, new object[] {new ColumnClickEventArgs(6)});
+			clickColumn(rows, 6);
 			Assert.Equal(new string[] {"", "", "-120,00", "-20,00", "380,00"}, column(rows, 6));
-			columnClick.Invoke(rows, new object[] {new ColumnClickEventArgs(6)});
+			clickColumn(rows, 6);
 			Assert.Equal(new string[] {"380,00", "-20,00", "-120,00", "", ""}, column(rows, 6));
+		}
+
+		[Fact]
+		public void rowsKeepTheTotalSortWhenShownAgainAndEdited()
+		{
+			addRows();
+			ListView rows = showAll(overview, 0);
+			clickColumn(rows, 7);
+			clickColumn(rows, 7);
+			showAll(overview, 1);
+			showAll(overview, 0);
+			Assert.Equal(new string[] {"329,50", "299,50", "-20,00", "-120,00", "-170,50"}, column(rows, 7));
+
+			rows.Items.Cast<ListViewItem>().Single(item => item.SubItems[2].Text == "rent").Selected = true;
+			whenShown<TransactionDetails>(dialog =>
+			{
+				DialogTests.control<TextBox>(dialog, "amountText").Text = "500";
+				DialogTests.control<Button>(dialog, "okButton").PerformClick();
+			});
+			field<ToolStripMenuItem>(overview, "editToolStripMenuItem").PerformClick();
+			Assert.Equal(new string[] {"-20,00", "-70,50", "-100,50", "-520,00", "-570,50"}, column(rows, 7));
 		}
 
 		[Fact]
