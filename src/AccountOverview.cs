@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Reflection;
 using log4net;
@@ -88,15 +89,15 @@ namespace cMonex
                 {//compare dates
                     bool tryParse;
                     DateTime x_val;
-                    tryParse = DateTime.TryParse(tx_val, out x_val);
+                    tryParse = DateTime.TryParseExact(tx_val, "dd.MM.yyyy HH:mm", null, DateTimeStyles.None, out x_val);
                     if (!tryParse)
                     {
-                        value = DateTime.TryParse(ty_val, out _) ? -1 : 0;
+                        value = DateTime.TryParseExact(ty_val, "dd.MM.yyyy HH:mm", null, DateTimeStyles.None, out _) ? -1 : 0;
                     }
                     else
                     {
                         DateTime y_val;
-                        tryParse = DateTime.TryParse(ty_val, out y_val);
+                        tryParse = DateTime.TryParseExact(ty_val, "dd.MM.yyyy HH:mm", null, DateTimeStyles.None, out y_val);
                         if (!tryParse)
                         {
                             value = 1;
@@ -207,6 +208,7 @@ namespace cMonex
                 if (account != null)
                 {
                     initializeComponent(account);
+                    Hashtable rows = _internalTransactionHastable;
                     // Sorting by booking date first puts the rows in booking order before they are
                     // added to the list.
                     monexController.transactionList.sortByBooking();
@@ -224,16 +226,20 @@ namespace cMonex
                         }
                         // Every hundred rows the message queue is pumped so the window stays
                         // responsive. Other events, including a new selection, can run inside this
-                        // loop.
+                        // loop; a reload run by them has built the list anew, so this one stops.
                         if (accountDetailList.Items.Count % 100 == 0)
                         {
                             Application.DoEvents();
+                            if (rows != _internalTransactionHastable)
+                                return;
                         }
                     }
                 
                     // resetFilter is false when the user picked a month, so the month list is not
                     // rebuilt under the open combo box.
                     updateTransactionList(resetFilter);
+                    if (rows != _internalTransactionHastable)
+                        return;
                     
                     parentWindow.addMessage("Account total = " + currentAccount.currency.name + " " + (total * -1.0).ToString("N2"));
                 }
@@ -278,8 +284,8 @@ namespace cMonex
                         bgColor = System.Drawing.Color.LightBlue;
                     }
 
-                    // Column 0 must stay parseable by DateTime.TryParse, since the date sort reads
-                    // this text back.
+                    // Column 0 must keep this format, since the date sort reads this text back with
+                    // the same format in any culture.
                     item1.Text = transaction.bookingDate.ToString("dd.MM.yyyy HH:mm");
                     item1.BackColor = bgColor;
                     item1.SubItems.Add(transaction.isBooked ? "x" : "");
@@ -327,6 +333,7 @@ namespace cMonex
             // month, even for an account with no transactions or only older ones.
             DateTime minDate = DateTime.Now;
             DateTime maxDate = DateTime.Now;
+            Hashtable rows = _internalTransactionHastable;
             foreach (ListViewGroup group in accountDetailList.Groups)
             {
                 group.Tag = 0.0;
@@ -389,8 +396,13 @@ namespace cMonex
                         item.SubItems[6].Text = totalComplete.ToString("N2");
                     }
                     index++;
+                    // A reload run inside DoEvents has written the totals anew, so this pass stops.
                     if (index % 10 == 0)
+                    {
                         Application.DoEvents();
+                        if (rows != _internalTransactionHastable)
+                            return;
+                    }
                 }
             }
             // The list sort is re-applied after the total cells are written, because columns 6
@@ -900,10 +912,11 @@ namespace cMonex
 
         private void cmbFilterMonth_SelectedIndexChanged(object sender, EventArgs e)
         {
-            DateTime date = DateTime.Now;
-            // If the text does not parse, TryParse leaves date at DateTime.MinValue, not at now,
-            // and the filter follows that value.
-            DateTime.TryParse(cmbFilterMonth.Text + ".01", out date);
+            DateTime date;
+            // Text that does not parse gives a filter from now, not from DateTime.MinValue, which
+            // the date picker refuses.
+            if (!DateTime.TryParse(cmbFilterMonth.Text + ".01", out date))
+                date = DateTime.Now;
             dtpFilterFrom.Value = date;
             dtpFilterTo.Value = date.AddMonths(1);
             dtpFilterFrom.Checked = true;

@@ -304,8 +304,10 @@ namespace cMonex
 
 		private void Importer_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Shown modeless, so the help window can stay open next to the importer dialog.
+			// Shown modeless, so the help window can stay open next to the importer dialog; the
+			// event is cancelled so the form does not also enter help mode.
 			new ImporterHelp().Show();
+			e.Cancel = true;
 		}
 	}
 }

@@ -24,8 +24,8 @@ namespace cMonex
 		private delegate void AddSelectedMessageCallback(string text);
 
 		/// <summary>
-		/// Static, so it is shared by every instance of the form; once set, later cross-thread
-		/// messages are dropped.
+		/// Static, so it is shared by every instance of the form; while it is set, cross-thread
+		/// messages are dropped. A cancelled close clears it again.
 		/// </summary>
 		private static bool isClosing = false;
 
@@ -213,6 +213,7 @@ namespace cMonex
 				monexController.saveModel();
 			} else if(result == DialogResult.Cancel) {
 				e.Cancel = true;
+				isClosing = false;
 			}
 			// Keeps pumping messages until background model threads finish, so their status
 			// updates still get through and the form outlives them.
@@ -227,12 +228,14 @@ namespace cMonex
 			CurrencyOverview currencyOverview = new CurrencyOverview();
 			currencyOverview.monexController = monexController;
 			currencyOverview.ShowDialog();
+			currencyOverview.Dispose();
 		}
 
 		private void importerToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			Importer importer = new Importer();
 			importer.ShowDialog();
+			importer.Dispose();
 		}
 
 		/// <summary>

@@ -31,7 +31,7 @@ namespace cMonex
         public MonexLogger()
         {
             InitializeComponent();
-            // The static event keeps this control referenced, and the handler is never removed.
+            // The static event keeps this control referenced until Dispose removes the handler.
             ApplicationEventAppender.OnLoggingEvent += new ApplicationEventAppender.LoggingEventDelegate(ApplicationEventAppender_logEvent);
             
             eventLogger = LogManager.GetLogger(typeof(ApplicationEventAppender));
@@ -135,6 +135,7 @@ namespace cMonex
             {
                 components.Dispose();
             }
+            ApplicationEventAppender.OnLoggingEvent -= new ApplicationEventAppender.LoggingEventDelegate(ApplicationEventAppender_logEvent);
             base.Dispose(disposing);
         }
 

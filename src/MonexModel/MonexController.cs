@@ -69,6 +69,8 @@ namespace cMonex.MonexModel
 		{
 			ThreadStart initMethod = new ThreadStart(initJob);
 			Thread      initThread = new Thread(initMethod); 
+			// Counted before the thread starts, so a caller polling activeThreadCount sees it at once.
+			addThread();
 			initThread.Start();			
 		}
 		
@@ -76,6 +78,7 @@ namespace cMonex.MonexModel
 		{
 			ThreadStart reloadMethod = new ThreadStart(reloadModelJob);
 			Thread      reloadThread = new Thread(reloadMethod); 
+			addThread();
 			reloadThread.Start();			
 		}
 
@@ -83,6 +86,7 @@ namespace cMonex.MonexModel
 		{
 			ThreadStart saveMethod = new ThreadStart(saveModelJob);
 			Thread      saveThread = new Thread(saveMethod); 
+			addThread();
 			saveThread.Start();			
 		}
 		
@@ -92,7 +96,6 @@ namespace cMonex.MonexModel
 		/// </summary>
 		private void initJob()
 		{
-			addThread();
 			try
 			{
 				init();
@@ -111,7 +114,6 @@ namespace cMonex.MonexModel
 
 		private void reloadModelJob()
 		{
-			addThread();
 			try
 			{
 				reloadModel();
@@ -128,7 +130,6 @@ namespace cMonex.MonexModel
 		
 		private void saveModelJob()
 		{
-			addThread();
 			try
 			{
 				saveModel();

@@ -46,13 +46,16 @@ namespace cMonex.logging
 			StringWriter writer= new StringWriter();
 			// Requires a layout; with none configured this throws.
 			Layout.Format(writer, logEvent);
-			if(loggingEvent != null)
+			// Read once, so a subscriber that leaves on another thread cannot null it between the
+			// check and the call.
+			LoggingEventDelegate handler = loggingEvent;
+			if(handler != null)
 			{
 				LoggingEventArgs args = new LoggingEventArgs();
 				args.logText = writer.ToString();
 				// Raised on the thread that logged, often a worker thread, so UI subscribers have
 				// to marshal to the UI thread.
-				loggingEvent(this, args);
+				handler(this, args);
 			}
 		}
 

@@ -71,8 +71,8 @@ namespace cMonex.Tests
 		}
 
 		/// <summary>
-		/// Hands the first open form of the type to the action once it shows, so a modal dialog
-		/// can be driven.
+		/// Hands the first open modal form of the type to the action once it shows, so a modal
+		/// dialog can be driven.
 		/// </summary>
 		private static void whenShown<T>(Action<T> action) where T : Form
 		{
@@ -80,7 +80,7 @@ namespace cMonex.Tests
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
-				foreach(T dialog in Application.OpenForms.OfType<T>().ToArray())
+				foreach(T dialog in Application.OpenForms.OfType<T>().Where(form => form.Modal).ToArray())
 				{
 					timer.Stop();
 					action(dialog);
@@ -128,6 +128,39 @@ namespace cMonex.Tests
 
 			Assert.Single(bills.accounts);
 			Assert.Equal("Living", bills.accounts[0].name);
+		}
+
+		[Fact]
+		public void aCancelledCloseKeepsTheWindowAndItsStatusMessages()
+		{
+			whenShown<Form>(box => box.DialogResult = DialogResult.Cancel);
+			monex.Close();
+			Assert.True(monex.Visible);
+
+			MonexController controller = field<MonexController>(monex, "_monexController");
+			Assert.Null(TestData.waitFor(controller, controller.startReloadModel));
+			Assert.Equal("Model reload complete", field<ToolStripStatusLabel>(monex, "monexStatusStripMessage").Text);
+		}
+
+		[Fact]
+		public void anAccountPickedWhileRowsLoadShowsOnlyItsOwnRows()
+		{
+			MonexController controller = field<MonexController>(monex, "_monexController");
+			Account bank = (Account)accountList.Nodes[0].Tag;
+			Account living = controller.accountList.findAccount("/Bills/Living");
+			for(int i = 0; i < 200; i++)
+			{
+				Transaction added = ModelTests.transaction(bank, living, 1, new DateTime(2024, 1, 1));
+				added.currency = bank.currency;
+				controller.transactionList.addTransaction(added);
+			}
+			ListView rows = showAll(overview, 0);
+			overview.BeginInvoke((MethodInvoker)delegate { accountList.SelectedNode = accountList.Nodes[1]; });
+			field<ToolStripMenuItem>(overview, "filterToolStripMenuItem").PerformClick();
+
+			Assert.Equal(202, rows.Items.Count);
+			Assert.Equal(202, rows.Items.Cast<ListViewItem>().Select(item => item.Tag).Distinct().Count());
+			Assert.Equal("Account total = Euro " + 100.0.ToString("N2"), field<ToolStripStatusLabel>(monex, "monexStatusStripMessage").Text);
 		}
 
 		/// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using cMonex.MonexModel;
 using ErrorEventArgs = cMonex.MonexModel.ErrorEventArgs;
 using cMonex.MonexModel.bo;
@@ -57,6 +59,24 @@ namespace cMonex.Tests
 			Assert.Null(TestData.waitFor(controller, controller.startReloadModel));
 			assertModel(controller);
 			assertModel(load(dir));
+		}
+
+		[Fact]
+		public void aStartedSaveCountsAsActiveAtOnce()
+		{
+			MonexController controller = load(TestData.write(TestData.newDir()));
+			object counterLock = typeof(MonexController).GetField("_threadCounterLock", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			lock(counterLock)
+			{
+				controller.startSaveModel();
+				Assert.Equal(1, controller.activeThreadCount);
+			}
+			DateTime end = DateTime.Now.AddSeconds(30);
+			while(controller.activeThreadCount > 0 && DateTime.Now < end)
+			{
+				Thread.Sleep(20);
+			}
+			Assert.Equal(0, controller.activeThreadCount);
 		}
 
 		[Fact]
@@ -189,13 +209,16 @@ namespace cMonex.Tests
 		}
 
 		[Fact]
-		public void accountTreeRefusesCyclesAndFindsByPath()
+		public void accountTreeRefusesCyclesAndFindsByPathAndId()
 		{
 			Account bank = account("Bank", null);
 			Account savings = account("Savings", bank);
 			bank.parent = savings;
 			Assert.Null(bank.parent);
 			Assert.Same(bank, savings.parent);
+			bank.parent = bank;
+			Assert.True(bank.parent == null);
+			Assert.Empty(savings.accounts);
 
 			Account other = account("Other", null);
 			savings.parent = other;
@@ -206,6 +229,18 @@ namespace cMonex.Tests
 			list.accounts = new Account[] {bank, other};
 			Assert.Same(savings, list.findAccount(" /other/SAVINGS "));
 			Assert.Null(list.findAccount("/Bank/Savings"));
+
+			Account cash = account("Cash", null);
+			list.addAccount(cash);
+			Account wallet = account("Wallet", cash);
+			list.addAccount(wallet);
+			Assert.Same(wallet, list.getAccountById(wallet.id));
+			list.deleteAccount(cash);
+			Assert.Null(list.getAccountById(cash.id));
+			Assert.Null(list.getAccountById(wallet.id));
+			savings.parent = null;
+			list.editAccount(savings);
+			Assert.Same(savings, list.getAccountById(savings.id));
 		}
 	}
 }

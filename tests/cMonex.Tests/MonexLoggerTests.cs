@@ -13,6 +13,8 @@ namespace cMonex.Tests
 		{
 			log4net.Config.XmlConfigurator.Configure(new FileInfo(typeof(Monex).Assembly.Location + ".config"));
 			MonexLogger monexLogger = new MonexLogger();
+			MonexLogger disposed = new MonexLogger();
+			disposed.Dispose();
 			try
 			{
 				AccountOverviewTests.field<ToolStripMenuItem>(monexLogger, "warnToolStripMenuItem").PerformClick();
@@ -22,6 +24,7 @@ namespace cMonex.Tests
 				string text = AccountOverviewTests.field<TextBox>(monexLogger, "logBox").Text;
 				Assert.DoesNotContain("info line", text);
 				Assert.Contains("warn line", text);
+				Assert.DoesNotContain("warn line", AccountOverviewTests.field<TextBox>(disposed, "logBox").Text);
 				Assert.Equal(new bool[] {false, false, true, true, true}, new string[] {"debug", "info", "warn", "error", "fatal"}
 					.Select(level => AccountOverviewTests.field<ToolStripMenuItem>(monexLogger, level + "ToolStripMenuItem").Checked));
 			}

@@ -107,9 +107,9 @@ namespace cMonex.MonexModel.bo
 		
 		private void changeParent(Account newParent)
 		{
-			// Refuses to move an account under one of its own descendants, which would create a
-			// cycle; the parent stays unchanged.
-			if(hasChildAccount(newParent) < 0)
+			// Refuses to move an account under itself or one of its own descendants, which would
+			// create a cycle; the parent stays unchanged.
+			if(newParent != this && hasChildAccount(newParent) < 0)
 			{
 				if(parent != null && parent != newParent)
 				{

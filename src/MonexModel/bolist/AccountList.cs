@@ -26,8 +26,7 @@ namespace cMonex.MonexModel.bolist
 			set 
 			{
 				internalList = value;
-				// The index is rebuilt only when the whole array is replaced; add, edit and delete
-				// leave it unchanged.
+				// The index is rebuilt here and after each add, edit and delete.
 				reindexAccounts();
 			}
 		}
@@ -69,6 +68,7 @@ namespace cMonex.MonexModel.bolist
 			{
 				account.parent.removeChildAccount(account);
 			}
+			reindexAccounts();
 			if(logger.IsDebugEnabled)
 			{
 				logger.Info("Delete account " + account);
@@ -81,6 +81,7 @@ namespace cMonex.MonexModel.bolist
 			{
 				add(account);
 			}
+			reindexAccounts();
 			if(logger.IsDebugEnabled)
 			{
 				logger.Info("Added account " + account);
@@ -98,6 +99,7 @@ namespace cMonex.MonexModel.bolist
 			{
 				add(account);
 			}
+			reindexAccounts();
 		}
 		
 		public Account findAccount(string accountAsString)

@@ -97,6 +97,11 @@ namespace cMonex.MonexModel.bolist
 			}
 			if(found == false) {
 				result = list;
+			} else if(newInternalListIndex < result.Length) {
+				// The value was held more than once: cut off the slots left empty.
+				Array trimmed = Array.CreateInstance(arrayType, newInternalListIndex);
+				Array.Copy(result, trimmed, newInternalListIndex);
+				result = trimmed;
 			}
 			return result;
 		}

@@ -198,9 +198,7 @@ namespace cMonex.MonexModel.dao
                                 addSimpleNode(xmlWriter, _amountNode, doubleToXmlValue(titem.amount));
                                 addSimpleNode(xmlWriter, _descriptionNode, titem.description);
                                 addSimpleNode(xmlWriter, _accountNode, titem.account.id);
-                                // Each item gets the parent transaction's isBooked flag, not its
-                                // own.
-                                addSimpleNode(xmlWriter, _isBookedNode, boolToXmlValue(transaction.isBooked));
+                                addSimpleNode(xmlWriter, _isBookedNode, boolToXmlValue(titem.isBooked));
 
                                 xmlWriter.WriteEndElement();
                             }
