@@ -35,6 +35,9 @@ namespace cMonex
 
         int sortType = 2;//0..string, 1..double, 2..date
 
+        // The date column is written and read back for sorting in this format.
+        const string dateFormat = "dd.MM.yyyy HH:mm";
+
         /// <summary>
         /// Sorts list rows by the text of one column, parsed as plain text, as a number or as a
         /// date.
@@ -89,15 +92,15 @@ namespace cMonex
                 {//compare dates
                     bool tryParse;
                     DateTime x_val;
-                    tryParse = DateTime.TryParseExact(tx_val, "dd.MM.yyyy HH:mm", null, DateTimeStyles.None, out x_val);
+                    tryParse = DateTime.TryParseExact(tx_val, dateFormat, null, DateTimeStyles.None, out x_val);
                     if (!tryParse)
                     {
-                        value = DateTime.TryParseExact(ty_val, "dd.MM.yyyy HH:mm", null, DateTimeStyles.None, out _) ? -1 : 0;
+                        value = DateTime.TryParseExact(ty_val, dateFormat, null, DateTimeStyles.None, out _) ? -1 : 0;
                     }
                     else
                     {
                         DateTime y_val;
-                        tryParse = DateTime.TryParseExact(ty_val, "dd.MM.yyyy HH:mm", null, DateTimeStyles.None, out y_val);
+                        tryParse = DateTime.TryParseExact(ty_val, dateFormat, null, DateTimeStyles.None, out y_val);
                         if (!tryParse)
                         {
                             value = 1;
@@ -286,7 +289,7 @@ namespace cMonex
 
                     // Column 0 must keep this format, since the date sort reads this text back with
                     // the same format in any culture.
-                    item1.Text = transaction.bookingDate.ToString("dd.MM.yyyy HH:mm");
+                    item1.Text = transaction.bookingDate.ToString(dateFormat);
                     item1.BackColor = bgColor;
                     item1.SubItems.Add(transaction.isBooked ? "x" : "");
                     item1.SubItems.Add(transaction.description);
