@@ -86,12 +86,8 @@ namespace cMonex
 			{
 				account.currency = ((CurrencyListComboWrapper.CurrencyWrapper)currencyCombo.SelectedItem).currency;
 			}
-			Account parent = parentCombo.SelectedItem == null ? null : ((AccountListComboWrapper.AccountWrapper)parentCombo.SelectedItem).account;
-			// An account cannot be its own parent; the setter refuses its children.
-			if(parent != account)
-			{
-				account.parent = parent;
-			}
+			// The parent setter refuses the account itself and its children.
+			account.parent = parentCombo.SelectedItem == null ? null : ((AccountListComboWrapper.AccountWrapper)parentCombo.SelectedItem).account;
 			_save = true;
 			Close();
 		}
