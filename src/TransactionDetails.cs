@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Windows.Forms;
 using cMonex.MonexModel.bo;
 
@@ -65,8 +66,9 @@ namespace cMonex
 			descriptionText.Text = transaction.description;
 			amountText.Text = transaction.amount.ToString();
 			bookedCheck.Checked = transaction.isBooked;
-			AccountDetails.fillCombo(sourceAccountCombo, new AccountListComboWrapper(accounts).comboData, transaction.sourceAccount);
-			AccountDetails.fillCombo(targetAccountCombo, new AccountListComboWrapper(accounts).comboData, transaction.targetAccount);
+			ArrayList accountComboData = new AccountListComboWrapper(accounts).comboData;
+			AccountDetails.fillCombo(sourceAccountCombo, accountComboData, transaction.sourceAccount);
+			AccountDetails.fillCombo(targetAccountCombo, accountComboData, transaction.targetAccount);
 			AccountDetails.fillCombo(currencyCombo, new CurrencyListComboWrapper(currencies).comboData, transaction.currency);
 		}
 
