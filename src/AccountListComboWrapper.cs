@@ -28,15 +28,15 @@ namespace cMonex
 			accountComboData(_comboData, accounts);
 		}
 
-		private void accountComboData(ArrayList comoboData, Account[] subAccounts)
+		private void accountComboData(ArrayList comboData, Account[] subAccounts)
 		{
 			for(int i=0;i<subAccounts.Length;i++)
 			{
 				// Null entries are skipped together with everything beneath them.
 				if(subAccounts[i] != null)
 				{
-					comoboData.Add(new AccountWrapper(subAccounts[i]));
-					accountComboData(comoboData, subAccounts[i].accounts);
+					comboData.Add(new AccountWrapper(subAccounts[i]));
+					accountComboData(comboData, subAccounts[i].accounts);
 				}
 			}
 		}

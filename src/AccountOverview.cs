@@ -23,7 +23,7 @@ namespace cMonex
 
         private MonexController _monexController;
 
-        Hashtable _internalTransactionHastable = new Hashtable();
+        Hashtable _internalTransactionHashtable = new Hashtable();
 
         TransactionList _internalTransactionList = new TransactionList(null);
 
@@ -211,7 +211,7 @@ namespace cMonex
                 if (account != null)
                 {
                     initializeComponent(account);
-                    Hashtable rows = _internalTransactionHastable;
+                    Hashtable rows = _internalTransactionHashtable;
                     // Sorting by booking date first puts the rows in booking order before they are
                     // added to the list.
                     monexController.transactionList.sortByBooking();
@@ -233,7 +233,7 @@ namespace cMonex
                         if (accountDetailList.Items.Count % 100 == 0)
                         {
                             Application.DoEvents();
-                            if (rows != _internalTransactionHastable)
+                            if (rows != _internalTransactionHashtable)
                                 return;
                         }
                     }
@@ -241,7 +241,7 @@ namespace cMonex
                     // resetFilter is false when the user picked a month, so the month list is not
                     // rebuilt under the open combo box.
                     updateTransactionList(resetFilter);
-                    if (rows != _internalTransactionHastable)
+                    if (rows != _internalTransactionHashtable)
                         return;
                     
                     parentWindow.addMessage("Account total = " + currentAccount.currency.name + " " + (total * -1.0).ToString("N2"));
@@ -313,7 +313,7 @@ namespace cMonex
                     this.accountDetailList.Items.Add(item1);
                     // The hashtable links each visible transaction to its row, so
                     // updateTransactionList can fill in the total columns later.
-                    _internalTransactionHastable[transaction] = item1;
+                    _internalTransactionHashtable[transaction] = item1;
                 }
                 // Every transaction of the account is collected here whether or not it passes the
                 // filter, so the running totals cover the full history.
@@ -336,7 +336,7 @@ namespace cMonex
             // month, even for an account with no transactions or only older ones.
             DateTime minDate = DateTime.Now;
             DateTime maxDate = DateTime.Now;
-            Hashtable rows = _internalTransactionHastable;
+            Hashtable rows = _internalTransactionHashtable;
             foreach (ListViewGroup group in accountDetailList.Groups)
             {
                 group.Tag = 0.0;
@@ -364,12 +364,12 @@ namespace cMonex
                 }
                 // Filtered transactions are in the list but not in the hashtable, so they count
                 // toward the totals yet get no row to write into.
-                if (_internalTransactionHastable.ContainsKey(transaction))
+                if (_internalTransactionHashtable.ContainsKey(transaction))
                 {
                     // Column 7 holds the total over all transactions and column 6 the total over
                     // booked ones only; both indexes must match the column order built in
                     // initializeComponent.
-                    ListViewItem item = (ListViewItem)_internalTransactionHastable[transaction];
+                    ListViewItem item = (ListViewItem)_internalTransactionHashtable[transaction];
                     // Once a running total goes negative its cell is tinted; a cell is never reset
                     // to white here because every reload builds fresh items.
                     if (total < 0)
@@ -403,7 +403,7 @@ namespace cMonex
                     if (index % 10 == 0)
                     {
                         Application.DoEvents();
-                        if (rows != _internalTransactionHastable)
+                        if (rows != _internalTransactionHashtable)
                             return;
                     }
                 }
@@ -451,7 +451,7 @@ namespace cMonex
 
             // Fresh collections per account, so rows and totals from the previous account never
             // carry over.
-            _internalTransactionHastable = new Hashtable();
+            _internalTransactionHashtable = new Hashtable();
             _internalTransactionList = new TransactionList(null);
             _internalTransactionList.transactions = new Transaction[]{}; 
         }
@@ -575,7 +575,7 @@ namespace cMonex
                     Transaction transaction = (Transaction)item.Tag;
                     this.monexController.transactionList.deleteTransaction(transaction);
                     accountDetailList.Items.Remove(item);
-                    this._internalTransactionHastable.Remove(transaction);
+                    this._internalTransactionHashtable.Remove(transaction);
                     this._internalTransactionList.deleteTransaction(transaction);
                 }
                 updateTransactionList();

@@ -71,12 +71,12 @@ namespace cMonex
         /// <summary>
         /// Null entries are skipped; a null array throws.
         /// </summary>
-        private void currencyComboData(ArrayList comoboData, Currency[] currencies)
+        private void currencyComboData(ArrayList comboData, Currency[] currencies)
         {
             for (int j = 0; j < currencies.Length; j++)
             {
                 if (currencies[j] != null) {
-                    comoboData.Add(new CurrencyWrapper(currencies[j]));
+                    comboData.Add(new CurrencyWrapper(currencies[j]));
                 }
             }
         }

@@ -92,13 +92,13 @@ namespace cMonex.MonexModel.dao
             {
                 writer = new XmlTextWriter(file, xmlEncoding);
             }
-            catch (ArgumentNullException anexeption)
+            catch (ArgumentNullException anexception)
             {
-                throw new MonexDataException(anexeption.Message, file);
+                throw new MonexDataException(anexception.Message, file);
             }
-            catch (DirectoryNotFoundException anexeption)
+            catch (DirectoryNotFoundException dnfexception)
             {
-                throw new MonexDataException(anexeption.Message, file);
+                throw new MonexDataException(dnfexception.Message, file);
             }
             catch (ArgumentException aexception)
             {
@@ -108,13 +108,13 @@ namespace cMonex.MonexModel.dao
             {
                 throw new MonexDataException(secexception.Message, file);
             }
-            catch (UnauthorizedAccessException unacexeption)
+            catch (UnauthorizedAccessException unacexception)
             {
-                throw new MonexDataException(unacexeption.Message, file);
+                throw new MonexDataException(unacexception.Message, file);
             }
-            catch (IOException ioexeption)
+            catch (IOException ioexception)
             {
-                throw new MonexDataException(ioexeption.Message, file);
+                throw new MonexDataException(ioexception.Message, file);
             }
 
             return writer;
@@ -136,9 +136,9 @@ namespace cMonex.MonexModel.dao
             {
                 throw new MonexDataException(nullexception.Message, name + " : " + value);
             }
-            catch (InvalidOperationException invalidopexeption)
+            catch (InvalidOperationException invalidopexception)
             {
-                throw new MonexDataException(invalidopexeption.Message, name + " : " + value);
+                throw new MonexDataException(invalidopexception.Message, name + " : " + value);
             }
         }
 
