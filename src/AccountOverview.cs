@@ -144,8 +144,6 @@ namespace cMonex
 
         private void AccountOverview_Resize(object sender, EventArgs e)
         {
-            int currentWidth = this.Width;
-            int currentHeight = this.Height;
             resizePanels();
             
             lastWidth = this.Width;
@@ -210,7 +208,7 @@ namespace cMonex
             {
                 if (account != null)
                 {
-                    initializeComponent(account);
+                    initializeDetailList(account);
                     Hashtable rows = _internalTransactionHashtable;
                     // Sorting by booking date first puts the rows in booking order before they are
                     // added to the list.
@@ -254,7 +252,7 @@ namespace cMonex
         private void addTransactionToList(Transaction transaction)
         {
             
-            ListViewItem item1 = new ListViewItem();
+            ListViewItem item = new ListViewItem();
             System.Drawing.Color bgColor = System.Drawing.Color.Empty;
             // Transactions that do not touch the current account are skipped entirely, neither
             // shown nor counted.
@@ -289,31 +287,31 @@ namespace cMonex
 
                     // Column 0 must keep this format, since the date sort reads this text back with
                     // the same format in any culture.
-                    item1.Text = transaction.bookingDate.ToString(dateFormat);
-                    item1.BackColor = bgColor;
-                    item1.SubItems.Add(transaction.isBooked ? "x" : "");
-                    item1.SubItems.Add(transaction.description);
-                    item1.SubItems.Add(transaction.sourceAccount.name);
-                    item1.SubItems.Add(transaction.targetAccount.name);
+                    item.Text = transaction.bookingDate.ToString(dateFormat);
+                    item.BackColor = bgColor;
+                    item.SubItems.Add(transaction.isBooked ? "x" : "");
+                    item.SubItems.Add(transaction.description);
+                    item.SubItems.Add(transaction.sourceAccount.name);
+                    item.SubItems.Add(transaction.targetAccount.name);
                     // The amount is formatted with "N2", which adds group separators such as
                     // "1,234.50"; the numeric sort parses that text again, so the current culture
                     // must read back what it wrote.
-                    item1.SubItems.Add(transaction.getAmountForAccount(currentAccount).ToString("N2"));
-                    item1.SubItems.Add("");//running total complete
-                    item1.SubItems.Add("");//running total
-                    item1.SubItems.Add(transaction.amount.ToString("N2") + " " + transaction.currency.id + " [" + transaction.currency.getExchangeRate(transaction.bookingDate).exchangeRate.ToString("N4") + "]");
+                    item.SubItems.Add(amount.ToString("N2"));
+                    item.SubItems.Add("");//running total complete
+                    item.SubItems.Add("");//running total
+                    item.SubItems.Add(transaction.amount.ToString("N2") + " " + transaction.currency.id + " [" + transaction.currency.getExchangeRate(transaction.bookingDate).exchangeRate.ToString("N4") + "]");
 
-                    item1.Tag = transaction;
+                    item.Tag = transaction;
                     if (accountDetailList.ShowGroups)
                     {
                         // One group a booking month, named like the month filter.
                         string month = transaction.bookingDate.Year + "." + transaction.bookingDate.Month;
-                        item1.Group = accountDetailList.Groups[month] ?? accountDetailList.Groups.Add(month, month);
+                        item.Group = accountDetailList.Groups[month] ?? accountDetailList.Groups.Add(month, month);
                     }
-                    this.accountDetailList.Items.Add(item1);
+                    this.accountDetailList.Items.Add(item);
                     // The hashtable links each visible transaction to its row, so
                     // updateTransactionList can fill in the total columns later.
-                    _internalTransactionHashtable[transaction] = item1;
+                    _internalTransactionHashtable[transaction] = item;
                 }
                 // Every transaction of the account is collected here whether or not it passes the
                 // filter, so the running totals cover the full history.
@@ -368,7 +366,7 @@ namespace cMonex
                 {
                     // Column 7 holds the total over all transactions and column 6 the total over
                     // booked ones only; both indexes must match the column order built in
-                    // initializeComponent.
+                    // initializeDetailList.
                     ListViewItem item = (ListViewItem)_internalTransactionHashtable[transaction];
                     // Once a running total goes negative its cell is tinted; a cell is never reset
                     // to white here because every reload builds fresh items.
@@ -431,7 +429,7 @@ namespace cMonex
             }
         }
 
-        private void initializeComponent(Account account)
+        private void initializeDetailList(Account account)
         {
             currentAccount = account;
 
@@ -679,23 +677,23 @@ namespace cMonex
         private void addAccount()
         {
             Account editable = new Account();
-            Account selectedNode = null;
+            Account selectedAccount = null;
             AccountDetails accountDetailDialog = new AccountDetails();
 
             // A new account is made a child of the selected node and takes its currency; with
             // nothing selected it gets the default currency.
             if (accountList.SelectedNode != null && accountList.SelectedNode.Tag.GetType() == typeof(Account))
             {
-                selectedNode = (Account)accountList.SelectedNode.Tag;
+                selectedAccount = (Account)accountList.SelectedNode.Tag;
             }
 
             editable.name = "";
             editable.description = "";
 
-            if (selectedNode != null)
+            if (selectedAccount != null)
             {
-                editable.parent = selectedNode;
-                editable.currency = selectedNode.currency;
+                editable.parent = selectedAccount;
+                editable.currency = selectedAccount.currency;
             }
             else
             {
@@ -712,10 +710,10 @@ namespace cMonex
                 monexController.accountList.addAccount(editable);
                 reloadAccountList();
             }
-            else if (selectedNode != null)
+            else if (selectedAccount != null)
             {
                 // The parent setter already made it a child; a cancelled add takes it out again.
-                selectedNode.removeChildAccount(editable);
+                selectedAccount.removeChildAccount(editable);
             }
 
         }

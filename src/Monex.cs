@@ -125,7 +125,7 @@ namespace cMonex
 				// The status label shows only the first line of a multi-line message.
 				int newLineIndex = message.IndexOf("\r\n");
 				if(newLineIndex >= 0) {
-					message = message.Substring(0,message.IndexOf("\r\n"));
+					message = message.Substring(0,newLineIndex);
 				} 
 				this.monexStatusStripMessage.Text = message;
 			}

@@ -97,7 +97,7 @@ namespace cMonex.MonexModel.bo
             CurrencyRate rate = null;
             for (int i = 0; i < exchangeRates.Length; i++)
             {
-                CurrencyRate _rate = exchangeRates[i];
+                CurrencyRate candidate = exchangeRates[i];
                 
                 //initial
                 if ((rate == null))
@@ -106,12 +106,12 @@ namespace cMonex.MonexModel.bo
                 }
                 else if ((rate != null))
                 {
-                    if ((value >= _rate.exchangeDate) && (rate.exchangeDate < _rate.exchangeDate))
+                    if ((value >= candidate.exchangeDate) && (rate.exchangeDate < candidate.exchangeDate))
                     {
-                        // if the this rate is more  ($today) older that a rate that was set to use = change rate set
-                            rate = exchangeRates[i];
+                        // A later rate that is already valid on value replaces the chosen one.
+                        rate = exchangeRates[i];
                     }
-                    else if ((rate.exchangeDate > _rate.exchangeDate) && (value >= _rate.exchangeDate) && (value < rate.exchangeDate))
+                    else if ((rate.exchangeDate > candidate.exchangeDate) && (value >= candidate.exchangeDate) && (value < rate.exchangeDate))
                     {
                         rate = exchangeRates[i];
                     }

@@ -28,7 +28,7 @@ namespace cMonex.MonexModel.bolist
 		public Currency[] currencies
 		{
 			get { return (Currency[])this.internalList; }
-			set { this.internalList = (Currency[])value; }
+			set { this.internalList = value; }
 		}
 		#endregion
 

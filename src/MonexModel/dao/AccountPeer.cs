@@ -144,13 +144,13 @@ namespace cMonex.MonexModel.dao
         /// level is incremented on entry, so top-level accounts are written with level 1 and their
         /// children with 2.
         /// </summary>
-        private void writeAccount(XmlWriter xmlWriter, cMonex.MonexModel.bo.Account[] accounts, int level)
+        private void writeAccount(XmlWriter xmlWriter, Account[] accounts, int level)
         {
             level++;
             
             for (int i = 0; i < accounts.Length; i++)
             {
-                cMonex.MonexModel.bo.Account account = accounts[i];
+                Account account = accounts[i];
                 if (account != null)
                 {
                     xmlWriter.WriteStartElement(_accountNode);
