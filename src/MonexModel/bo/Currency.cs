@@ -100,11 +100,11 @@ namespace cMonex.MonexModel.bo
                 CurrencyRate candidate = exchangeRates[i];
                 
                 //initial
-                if ((rate == null))
+                if (rate == null)
                 {
                     rate = exchangeRates[i];
                 }
-                else if ((rate != null))
+                else if (rate != null)
                 {
                     if ((value >= candidate.exchangeDate) && (rate.exchangeDate < candidate.exchangeDate))
                     {
