@@ -418,14 +418,14 @@ namespace cMonex
         {
             // The month is rounded down to its first day, so for example transactions from 15 Mar
             // until now list every month from March through the current one.
-            DateTime c = DateTime.Parse(minDate.Year + "." + minDate.Month + ".01");
+            DateTime month = DateTime.Parse(minDate.Year + "." + minDate.Month + ".01");
             cmbFilterMonth.Items.Clear();
-            while (c < maxDate)
+            while (month < maxDate)
             {
                 // The "yyyy.M" text is parsed back in cmbFilterMonth_SelectedIndexChanged by
                 // appending ".01".
-                cmbFilterMonth.Items.Add(c.Year + "." + c.Month);
-                c = c.AddMonths(1);
+                cmbFilterMonth.Items.Add(month.Year + "." + month.Month);
+                month = month.AddMonths(1);
             }
         }
 

@@ -102,15 +102,15 @@ namespace cMonex.MonexModel.dao
                                     XmlNodeList subnodeList = subnode.SelectNodes(_transactionNode);
                                     if (subnodeList != null)
                                     {
-                                        foreach (XmlNode subpeerNode in subnodeList)
+                                        foreach (XmlNode itemNode in subnodeList)
                                         {
                                             TransactionItem titem = new TransactionItem();
-                                            titem.createdDate = xmlValueToDate(subpeerNode.SelectSingleNode(_createdNode).InnerText);
-                                            titem.bookingDate = xmlValueToDate(subpeerNode.SelectSingleNode(_bookingNode).InnerText);
-                                            titem.amount = xmlValueToDouble(subpeerNode.SelectSingleNode(_amountNode).InnerText);
-                                            titem.description = subpeerNode.SelectSingleNode(_descriptionNode).InnerText;
-                                            titem.account = controller.accountList.getAccountById(subpeerNode.SelectSingleNode(_accountNode).InnerText);
-                                            titem.isBooked = xmlValueToBool(subpeerNode.SelectSingleNode(_isBookedNode).InnerText);
+                                            titem.createdDate = xmlValueToDate(itemNode.SelectSingleNode(_createdNode).InnerText);
+                                            titem.bookingDate = xmlValueToDate(itemNode.SelectSingleNode(_bookingNode).InnerText);
+                                            titem.amount = xmlValueToDouble(itemNode.SelectSingleNode(_amountNode).InnerText);
+                                            titem.description = itemNode.SelectSingleNode(_descriptionNode).InnerText;
+                                            titem.account = controller.accountList.getAccountById(itemNode.SelectSingleNode(_accountNode).InnerText);
+                                            titem.isBooked = xmlValueToBool(itemNode.SelectSingleNode(_isBookedNode).InnerText);
                                             transaction.addTargetTransaction(titem);
                                         }
                                     }
