@@ -173,7 +173,7 @@ namespace cMonex
             if (accountList.InvokeRequired)
             {
                 ReloadAccountCallback myDelegate = reloadAccountList;
-                this.Invoke(myDelegate);
+                accountList.Invoke(myDelegate);
             }
             else
             {
@@ -202,7 +202,7 @@ namespace cMonex
                 ReloadAccountDetailCallback myDelegate = reloadAccountDetailList;
                 // The callback takes only the account, so a call routed through Invoke always runs
                 // with resetFilter true.
-                this.Invoke(myDelegate,new Object[]{account});
+                accountDetailList.Invoke(myDelegate,new Object[]{account});
             }
             else
             {

@@ -119,7 +119,7 @@ namespace cMonex
 				AddMessageCallback d = new AddMessageCallback(addMessage);
 				object[] parameters = new object[1];
 				parameters[0] = message;
-				this.Invoke(d, parameters);
+				this.monexStatusStrip.Invoke(d, parameters);
 				}
 			} else {
 				// The status label shows only the first line of a multi-line message.
@@ -139,7 +139,7 @@ namespace cMonex
 					AddSelectedMessageCallback d = new AddSelectedMessageCallback(addSelectedMessage);
 					object[] parameters = new object[1];
 					parameters[0] = message;
-					this.Invoke(d, parameters);
+					this.monexStatusStrip.Invoke(d, parameters);
 				}
 			} else {
 				this.monexStatusStripSelected.Text = message;

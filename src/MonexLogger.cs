@@ -84,7 +84,7 @@ namespace cMonex
             if (this.logBox.InvokeRequired)
             {
                 AddLogCallback callback = new AddLogCallback(addLog);
-                Invoke(callback, log);
+                logBox.Invoke(callback, log);
             }
             else
             {
